@@ -1,0 +1,70 @@
+using StateStuff;
+using UnityEngine;
+
+/// <summary>
+/// Maps health and shrine counts to a mood number, 0 to 4, that the current state reads to decide
+/// transitions.
+/// </summary>
+public class AI : MonoBehaviour
+{
+    public StateMachine<AI> StateMachine { get; set; }
+
+    public EnemyState enemyState;
+
+    public int currentState;
+
+    public Material[] material;
+
+    public Renderer rend;
+
+    public QuitGame QGame;
+
+    private float timer;
+    private int seconds; 
+
+    // Start is called before the first frame update
+
+    void Start()
+    {
+        StateMachine = new StateMachine<AI>(this);
+        currentState = 0;
+        StateMachine.changeState(CalmState.Instance);
+        enemyState.Reset();
+
+        rend.GetComponentInChildren<SkinnedMeshRenderer>();
+        rend.enabled = true;
+    }
+
+
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        // Mood 1 is HP between 70 and 100, or 4 to 5 player shrines, or a destroyed enemy shrine;
+        // the destroyed flag is consumed here.
+        if (enemyState.HP < 100 && enemyState.HP > 70 || ShrineCounter.playersShrinesCount > 3 && ShrineCounter.playersShrinesCount <= 5 || ShrineCounter.enemysShrineDestroyed)
+        {
+            currentState = 1;
+            ShrineCounter.enemysShrineDestroyed = false;
+        }
+
+        // Moods 3 and 4 are only reached through this outer test, so with HP at 20 or below they
+        // need more than 5 player shrines to apply.
+        if (enemyState.HP <= 70 && enemyState.HP > 20 || ShrineCounter.playersShrinesCount > 5)
+        {
+            currentState = 2;
+            if (enemyState.HP <= 20 && enemyState.HP > 0)
+            {
+                currentState = 3;
+            }
+            else if (enemyState.HP <= 0)
+            {
+                currentState = 4;
+            }
+        }
+        StateMachine.Update();
+    }
+
+
+}
