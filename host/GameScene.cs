@@ -6,7 +6,7 @@ using static Assets;
 
 /// <summary>
 /// Build index 1: the oasis, as the Unity scene lays it out. Everything stands on the ground at y 0
-/// (colliders are raised by their centres); the player starts at the origin facing +z, the enemy at
+/// (colliders are raised by their centres) inside borders at 50 either way; the player starts at the origin facing +z, the enemy at
 /// (0, 0, 25), the player's rubble sites in a row at x -10, the enemy's at z 35, and the pickups on
 /// rays from the origin behind and to the right of the player.
 /// </summary>
@@ -16,8 +16,8 @@ public static class GameScene
     {
         // Ground and the oasis borders
         Box(Obj("Ground"), new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400));
-        var borders = new[] { ("North", new Vector3(0, 2, 55), new Vector3(120, 4, 10)), ("South", new Vector3(0, 2, -55), new Vector3(120, 4, 10)),
-                              ("East", new Vector3(55, 2, 0), new Vector3(10, 4, 120)), ("West", new Vector3(-55, 2, 0), new Vector3(10, 4, 120)) }
+        var borders = new[] { ("North", new Vector3(0, 2, 125), new Vector3(400, 4, 150)), ("South", new Vector3(0, 2, -125), new Vector3(400, 4, 150)),
+                              ("East", new Vector3(125, 2, 0), new Vector3(150, 4, 400)), ("West", new Vector3(-125, 2, 0), new Vector3(150, 4, 400)) }
             .Select(b => { var go = Obj("Border " + b.Item1); go.tag = "Trigger"; return (Collider)Box(go, b.Item2, b.Item3, true); }).ToArray();
 
         // Canvases

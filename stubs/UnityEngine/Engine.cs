@@ -66,7 +66,7 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (var b in behaviours.ToList())
-                if (b.started && b.isActiveAndEnabled) Send(b, message);
+                if (b.started && b.isActiveAndEnabled && !b.dying && !b.gameObject.dying) Send(b, message);
         }
 
         internal static void Activate(Component c)

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         string _name;
         public virtual string name { get => _name; set => _name = value; }
-        internal bool destroyed;
+        internal bool destroyed, dying;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -24,7 +24,14 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static void Destroy(Object obj) { if (obj) Engine.pendingDestroy.Add(obj); }
+        /// <summary>At the end of the frame; until then the object gets no more Updates.</summary>
+        public static void Destroy(Object obj)
+        {
+            if (!obj) return;
+            Engine.pendingDestroy.Add(obj);
+            obj.dying = true;
+            if (obj is GameObject go) foreach (var o in Engine.Subtree(go)) o.dying = true;
+        }
 
         public static T Instantiate<T>(T original) where T : Object
         {
