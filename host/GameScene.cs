@@ -202,7 +202,7 @@ public static class GameScene
         menu.background = menuPrefab.AddComponent<Image>();
         menu.centerItem = new MenuItem { id = "Cancel", defaultSprite = new Sprite("Cancel"), selectedSprite = new Sprite("Cancel Selected") };
         RectTransform Recipe(int k) => (RectTransform)Label(Kinds[k] + " Recipe", menuPrefab.transform, Kinds[k] + ": " + string.Join(", ",
-            typeof(MenuItem.Price).GetFields().Where(f => (int)f.GetValue(PShrineData.items[k].price) > 0).Select(f => f.GetValue(PShrineData.items[k].price) + " " + f.Name)), false).transform;
+            typeof(MenuItem.Price).GetFields().Where(f => (int)f.GetValue(PShrineData.items[k].price) > 0).Select(f => f.GetValue(PShrineData.items[k].price) + " " + f.Name.Replace("staute", "statue"))), false).transform;
         menu.crystalRecipe = Recipe(0); menu.statueRecipe = Recipe(1); menu.flowerRecipe = Recipe(2); menu.skullRecipe = Recipe(3); menu.mushroomRecipe = Recipe(4);
         gui.menuPrefab = menu;
 

@@ -200,7 +200,9 @@ namespace UnityEngine
             before = held;
             held = new HashSet<string>(keys);
             dx = mouseX; dy = mouseY;
-            mousePosition = new Vector3(Mathf.Clamp(mousePosition.x + dx, 0, 1920), Mathf.Clamp(mousePosition.y + dy, 0, 1080), 0);
+            // A locked cursor stays in the middle of the screen, as in Unity.
+            mousePosition = Cursor.lockState == CursorLockMode.Locked ? new Vector3(960, 540, 0)
+                : new Vector3(Mathf.Clamp(mousePosition.x + dx, 0, 1920), Mathf.Clamp(mousePosition.y + dy, 0, 1080), 0);
         }
 
         static string Name(KeyCode k) => k switch
