@@ -87,7 +87,7 @@ public static class Program
         if (enemy)
         {
             var r = enemy.GetComponent<Renderer>();
-            s.AppendLine($"enemy {V(enemy.transform.position)} materials {string.Join(", ", r.materials.Select(m => m.name + " " + m.color))}");
+            s.AppendLine($"enemy {V(enemy.transform.position)} HP {enemy.GetComponent<EnemyHealthManager>().EState.HP:F1} materials {string.Join(", ", r.materials.Select(m => m.name + " " + m.color))}");
         }
         foreach (var o in Engine.Objects.Where(o => o.activeInHierarchy))
         {
