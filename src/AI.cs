@@ -42,11 +42,10 @@ public class AI : MonoBehaviour
     {
 
         // Mood 1 is HP between 70 and 100, or 4 to 5 player shrines, or a destroyed enemy shrine;
-        // the destroyed flag is consumed here.
+        // the destroyed flag stays set, for AlertedState reads it 15 s later to rebuild.
         if (enemyState.HP < 100 && enemyState.HP > 70 || ShrineCounter.playersShrinesCount > 3 && ShrineCounter.playersShrinesCount <= 5 || ShrineCounter.enemysShrineDestroyed)
         {
             currentState = 1;
-            ShrineCounter.enemysShrineDestroyed = false;
         }
 
         // Moods 3 and 4 are only reached through this outer test, so with HP at 20 or below they

@@ -36,13 +36,14 @@ public class BreakShrine : MonoBehaviour
     {
         shrines = GameObject.FindGameObjectsWithTag("Shrine");
 
-        if(shrines == null)
+        if(!System.Array.Exists(shrines, s => s.GetComponent<Shrine>().isPlayers))
         {
             isDone = true;
+            return;
         }
 
-        // The loop only exits once a shrine with isPlayers set is drawn, so with no such shrine,
-        // or with no tagged shrines at all, it never ends.
+        // The loop only exits once a shrine with isPlayers set is drawn; the check above returns
+        // first when no such shrine stands.
         while (!isChosen)
         {
             chosenShrine = shrines[Random.Range(0, shrines.Length)].GetComponent<Shrine>();

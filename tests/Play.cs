@@ -14,6 +14,7 @@ static class Play
     {
         Folder = Directory.CreateTempSubdirectory().FullName;
         Application.persistentDataPath = Folder;
+        UnityEngine.Random.InitState(0);
         Engine.quit = false;
         Program.Start();
     }

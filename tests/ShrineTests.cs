@@ -185,6 +185,7 @@ public class ShrineTests
         Assert.Equal(0, Get<AI>().currentState);
         ((Shrine)Slot(13)).OnDamage(100);
         Run(2);
+        Assert.True(ShrineCounter.enemysShrineDestroyed);
         Assert.Equal(1, Get<AI>().currentState);
         Assert.Equal("1", Text("Enemy Crystal Shrines"));
     }
