@@ -75,7 +75,7 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public float time;
+        float time;
         public bool isPlaying { get; private set; }
 
         public void Play() { time = 0; isPlaying = clip != null; }

@@ -28,8 +28,7 @@ namespace UnityEngine
         public static void LoadScene(int index)
         {
             foreach (var o in objects.Where(o => o.transform.parent == null && !o.destroyed).ToList()) DestroyNow(o);
-            objects.RemoveAll(o => o.destroyed);
-            behaviours.RemoveAll(b => b.destroyed);
+            Sweep();
             Physics.Reset();
             building = true;
             try { scenes[index](); }
@@ -56,12 +55,17 @@ namespace UnityEngine
                 (c as Engine.IAdvance)?.Advance(Time.deltaTime);
             foreach (var o in pendingDestroy.ToList()) DestroyNow(o);
             pendingDestroy.Clear();
-            objects.RemoveAll(o => o.destroyed);
-            behaviours.RemoveAll(b => b.destroyed);
+            Sweep();
             if (pendingScene is int s) { pendingScene = null; LoadScene(s); }
         }
 
         internal interface IAdvance { void Advance(float dt); }
+
+        static void Sweep()
+        {
+            objects.RemoveAll(o => o.destroyed);
+            behaviours.RemoveAll(b => b.destroyed);
+        }
 
         static void Each(string message)
         {
@@ -81,7 +85,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the first method of that name found from the most derived class up, private ones too.</summary>
-        public static void Send(Component target, string name, params object[] args)
+        internal static void Send(Component target, string name, params object[] args)
         {
             var type = target.GetType();
             if (!messages.TryGetValue((type, name), out var method))
@@ -187,7 +191,7 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
     }
 
-    public enum KeyCode { LeftShift, Escape, Space, E, Q, F, W, A, S, D, Mouse0, Mouse1 }
+    public enum KeyCode { LeftShift }
 
     public static class Input
     {
@@ -205,19 +209,12 @@ namespace UnityEngine
                 : new Vector3(Mathf.Clamp(mousePosition.x + dx, 0, 1920), Mathf.Clamp(mousePosition.y + dy, 0, 1080), 0);
         }
 
-        static string Name(KeyCode k) => k switch
-        {
-            KeyCode.LeftShift => "left shift", KeyCode.Mouse0 => "mouse 0", KeyCode.Mouse1 => "mouse 1",
-            _ => k.ToString().ToLowerInvariant()
-        };
         static string Button(string b) => b switch { "Fire1" => "mouse 0", "Fire2" => "mouse 1", "Jump" => "space", _ => b };
 
         public static bool GetKey(string k) => held.Contains(k);
         public static bool GetKeyDown(string k) => held.Contains(k) && !before.Contains(k);
         public static bool GetKeyUp(string k) => !held.Contains(k) && before.Contains(k);
-        public static bool GetKey(KeyCode k) => GetKey(Name(k));
-        public static bool GetKeyDown(KeyCode k) => GetKeyDown(Name(k));
-        public static bool GetKeyUp(KeyCode k) => GetKeyUp(Name(k));
+        public static bool GetKey(KeyCode k) => GetKey("left shift");
         public static bool GetButton(string b) => GetKey(Button(b));
         public static bool GetButtonDown(string b) => GetKeyDown(Button(b));
         public static bool GetButtonUp(string b) => GetKeyUp(Button(b));

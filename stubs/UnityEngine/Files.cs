@@ -16,8 +16,7 @@ namespace UnityEngine
                 .ToDictionary(p => p[0], p => float.Parse(p[1], CultureInfo.InvariantCulture))
             : new Dictionary<string, float>();
 
-        public static float GetFloat(string key) => GetFloat(key, 0);
-        public static float GetFloat(string key, float defaultValue) => Read().TryGetValue(key, out var v) ? v : defaultValue;
+        public static float GetFloat(string key) => Read().TryGetValue(key, out var v) ? v : 0;
 
         public static void SetFloat(string key, float value)
         {

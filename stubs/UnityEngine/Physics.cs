@@ -36,7 +36,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1;
         public bool isKinematic;
-        public bool useGravity = true;
         internal Vector3 force;
 
         public void AddRelativeForce(Vector3 f) => force += transform.rotation * f;
@@ -54,15 +53,11 @@ namespace UnityEngine
     {
         public Collider collider;
         public ContactPoint[] contacts;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform => collider.transform;
     }
 
@@ -110,7 +105,7 @@ namespace UnityEngine
             foreach (var rb in colliders.Select(c => c.attachedRigidbody).Where(r => r != null).Distinct().ToList())
             {
                 if (rb.isKinematic) { rb.force = Vector3.zero; continue; }
-                if (rb.useGravity) rb.velocity += gravity * dt;
+                rb.velocity += gravity * dt;
                 rb.velocity += rb.force / rb.mass * dt;
                 rb.force = Vector3.zero;
                 rb.transform.position += rb.velocity * dt;
@@ -197,7 +192,7 @@ namespace UnityEngine
                 }
                 if (miss || inside || tmin > best) continue;
                 best = tmin;
-                hitInfo = new RaycastHit { collider = c, distance = tmin, point = origin + direction * tmin };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -42,7 +42,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
     {
-        public Color color = Color.white;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
