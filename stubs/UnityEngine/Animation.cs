@@ -52,9 +52,7 @@ namespace UnityEngine
             float before = normalizedTime;
             normalizedTime += dt / current.length;
             foreach (var (at, method) in current.events.ToList())
-                if (before < at && normalizedTime >= at)
-                    foreach (var b in gameObject.components.OfType<MonoBehaviour>().Where(b => b.isActiveAndEnabled).ToList())
-                        Engine.Send(b, method);
+                if (before < at && normalizedTime >= at) Engine.SendToObject(gameObject, method);
         }
 
         internal override void OnCloned()

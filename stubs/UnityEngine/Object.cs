@@ -37,7 +37,7 @@ namespace UnityEngine
         {
             var go = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
-            var clone = Engine.Clone(go, map);
+            Engine.Clone(go, map);
             return (T)map[original];
         }
 
@@ -65,12 +65,8 @@ namespace UnityEngine
         public int layer;
 
         public GameObject(string name, params Type[] types)
+            : this(name, types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform())
         {
-            this.name = name;
-            transform = types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
-            transform.gameObject = this;
-            components.Add(transform);
-            Engine.objects.Add(this);
             foreach (var t in types) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
         }
         internal GameObject(string name, Transform t) { this.name = name; transform = t; t.gameObject = this; components.Add(t); Engine.objects.Add(this); }
@@ -146,9 +142,10 @@ namespace UnityEngine
             set
             {
                 if (_enabled == value) return;
+                bool live = gameObject.activeInHierarchy && !Engine.building;
+                if (live && !value) Engine.Deactivate(this);
                 _enabled = value;
-                if (gameObject.activeInHierarchy && !Engine.building)
-                    if (value) Engine.Activate(this); else Engine.Send(this, "OnDisable");
+                if (live && value) Engine.Activate(this);
             }
         }
         public bool isActiveAndEnabled => _enabled && !destroyed && gameObject.activeInHierarchy;
