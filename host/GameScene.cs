@@ -44,7 +44,7 @@ public static class GameScene
         var grunts = new[] { new AudioClip("Grunt 1", 0.5f), new AudioClip("Grunt 2", 0.5f) };
         var stepSource = player.AddComponent<AudioSource>();
         var breathSource = player.AddComponent<AudioSource>();
-        breathSource.clip = new AudioClip("Breath", 3); breathSource.loop = true;
+        breathSource.clip = new AudioClip("Breath", 3); breathSource.loop = true; breathSource.Play();
         var gruntSource = player.AddComponent<AudioSource>();
         var stamina = player.AddComponent<PlayerStaminaManager>();
         stamina.PData = PData; stamina.PState = PState;

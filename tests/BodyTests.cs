@@ -81,6 +81,7 @@ public class BodyTests
     {
         NewGame();
         var breath = Get<PlayerMovement>().breathSource;
+        Assert.True(breath.isPlaying);
         P.stamina = 5; Run(1); Assert.Equal(1, breath.volume);
         P.stamina = 25; Run(1); Assert.Equal(0.5f, breath.volume, 1);
         P.stamina = 50; Run(1); Assert.Equal(0, breath.volume);
