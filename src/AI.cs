@@ -48,9 +48,9 @@ public class AI : MonoBehaviour
             currentState = 1;
         }
 
-        // Moods 3 and 4 are only reached through this outer test, so with HP at 20 or below they
-        // need more than 5 player shrines to apply.
-        if (enemyState.HP <= 70 && enemyState.HP > 20 || ShrineCounter.playersShrinesCount > 5)
+        // Mood 2 is HP at 70 or below, or more than 5 player shrines; within it, HP at 20 or below
+        // gives mood 3 and HP at 0 or below mood 4.
+        if (enemyState.HP <= 70 || ShrineCounter.playersShrinesCount > 5)
         {
             currentState = 2;
             if (enemyState.HP <= 20 && enemyState.HP > 0)

@@ -72,6 +72,7 @@ public class AlertedState : State<AI>
 
 
         walk.enabled = true;
+        enemyHealth = Owner.enemyState.HP;
         time = Time.time;
         // A value of 20 to 40 seconds is drawn here and never read again in this state.
         timer = Random.Range(20f, 40f);
@@ -99,7 +100,8 @@ public class AlertedState : State<AI>
 
 
 
-        // Rebuilding waits at least 15 s after entering the state.
+        // Rebuilding waits at least 15 s after entering the state; a finished rebuild clears the
+        // destroyed flag, so each later destroyed shrine is rebuilt in turn.
         if (Time.time > time + 15 && ShrineCounter.enemysShrineDestroyed && !build.isDone)
         {
             walk.enabled = false;
@@ -107,11 +109,14 @@ public class AlertedState : State<AI>
             hide.enabled = false;
 
             build.enabled = true;
+            destroyShrineFlag = false;
         }
         if (build.isDone && !destroyShrineFlag)
         {
             destroyShrineFlag = true;
             build.enabled = false;
+            build.isDone = false;
+            ShrineCounter.enemysShrineDestroyed = false;
             hide.enabled = true;
         }
 

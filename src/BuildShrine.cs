@@ -39,14 +39,15 @@ public class BuildShrine : MonoBehaviour
     {
         shrines = GameObject.FindGameObjectsWithTag("Rubble");
 
-        if (shrines == null)
+        if (!System.Array.Exists(shrines, s => !s.GetComponent<Rubble>().isBuilt))
         {
             isDone = true;
+            return;
         }
         if (shrines != null)
         {
-            // The draw repeats until a rubble with isBuilt false comes up, so it keeps spinning
-            // while every rubble is built or none exists.
+            // The draw repeats until a rubble with isBuilt false comes up; the check above returns
+            // first when every rubble is built or none exists.
             while (!isChosen)
             {
                 chosenShrine = shrines[Random.Range(0, shrines.Length)].GetComponent<Rubble>();

@@ -39,8 +39,8 @@ public class EnemyTrigger : MonoBehaviour
 
         direction /= direction.magnitude;
 
-        // The ray is built from the enemy's world position treated as a screen point.
-        ray = Camera.main.ScreenPointToRay(Enemy.transform.position);
+        // The ray goes from the enemy toward the player.
+        ray = new Ray(Enemy.transform.position, direction);
 
 
         Debug.DrawRay(Enemy.transform.position, direction * rayLength, Color.green);

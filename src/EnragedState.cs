@@ -127,6 +127,7 @@ public class EnragedState : State<AI>
                     hide.isHiden = false;
                     attack.enabled = false;
                     destroy.enabled = true;
+                    eHealthFlag = false;
                     break;
 
                 case 3:

@@ -50,11 +50,12 @@ public class HidingScript : MonoBehaviour
 
         SpearDamage(speed);
 
-        // The loop draws spots until one is more than 40 units away and its ray toward the player
-        // hits something other than the player; if no spot passes, the loop never exits.
-        while (!running)
+        // From a random spot on, each spot is tried once until one is more than 40 units away and
+        // its ray toward the player hits something other than the player; if none passes, it stays.
+        int first = Random.Range(0, hideSpots.Length);
+        for (int i = 0; i < hideSpots.Length && !running; i++)
         {
-            Transform newPos = hideSpots[Random.Range(0, hideSpots.Length)].transform;
+            Transform newPos = hideSpots[(first + i) % hideSpots.Length].transform;
 
             RaycastHit hit;
 

@@ -43,6 +43,7 @@ public class RunAway : MonoBehaviour
         else
         {
             isRunning = false;
+            animator.SetBool("Run", false);
         }
 
         if (isRunning)

@@ -60,8 +60,8 @@ public class ShrineCounter : MonoBehaviour
             playersShrinesCount -= (countOldP - countP);
             countOldP = countP;
         }
-        // Enemy destruction is irreversible
-        if(countE < countOldE && !isChanged)
+        // A destroyed enemy shrine raises the flag, which stays up until AlertedState rebuilds
+        if(countE < countOldE && !enemysShrineDestroyed)
         {
             enemysShrineDestroyed = true;
             isChanged = true;

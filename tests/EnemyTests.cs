@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
@@ -29,9 +30,6 @@ public class EnemyTests
     public void MoodsFollowTheThresholdsAsWritten()
     {
         NewGame();
-        E.HP = 10;
-        Run(2);
-        Assert.Equal(0, Ai.currentState);
         E.HP = 80;
         Run(2);
         Assert.Equal(1, Ai.currentState);
@@ -43,11 +41,14 @@ public class EnemyTests
         Assert.Equal("Enraged", On<Renderer>().materials[1].name);
         E.HP = 10;
         Run(2);
-        Assert.Equal(2, Ai.currentState);
-        ShrineCounter.playersShrinesCount = 6;
-        Run(2);
+        Assert.Equal(3, Ai.currentState);
         Assert.IsType<FuriousState>(Ai.StateMachine.currentState);
         Assert.Equal("Furious", On<Renderer>().materials[1].name);
+        E.HP = 0;
+        Run(2);
+        Assert.IsType<DeathState>(Ai.StateMachine.currentState);
+
+        NewGame();
         E.HP = 0;
         Run(2);
         Assert.IsType<DeathState>(Ai.StateMachine.currentState);
@@ -71,13 +72,18 @@ public class EnemyTests
         Assert.True(Until(() => agent.destination == new Vector3(10, 0, 20), 1000));
         Assert.True(Vector3.Distance(Pos, new Vector3(-10, 0, 20)) < 2.1f);
 
+        Do("mouse 0 1000");
         Place(Pos + new Vector3(0, 0, -8));
         Run(2);
+        Assert.True(Find("EnemyTrigger").GetComponent<EnemyTrigger>().isVisible);
         Assert.True(On<RunAway>().enabled && On<RunAway>().isRunning);
         Assert.Equal(10, agent.speed);
         var before = Vector3.Distance(Pos, Find("Player").transform.position);
         Run(10);
         Assert.True(Vector3.Distance(Pos, Find("Player").transform.position) > before);
+        for (int i = 0; i < 100; i++) Place(Pos + new Vector3(9.5f, 0, -9.5f));
+        Assert.True(On<RunAway>().enabled && !On<RunAway>().isRunning);
+        Assert.False(On<Animator>().GetBool("Run"));
         Place(new Vector3(0, 0, -30));
         Assert.True(Until(() => On<WalkingScript>().enabled, 200));
         Run(2);
@@ -105,6 +111,19 @@ public class EnemyTests
         Assert.True(Until(() => On<BuildShrine>().isDone, 150));
         Run(1);
         Assert.Equal(before + 1, EnemyShrines());
+
+        ((Shrine)ShrineManager.Instance().getShribbles()[14]).OnDamage(100);
+        Run(2);
+        Assert.Equal(before, EnemyShrines());
+        Assert.True(Until(() => EnemyShrines() == before + 1, 1500));
+
+        Run(1);
+        foreach (var rubble in Engine.Objects.Where(o => o.GetComponent<Rubble>()).ToList()) rubble.SetActive(false);
+        int exceptions = Debug.exceptions;
+        On<BuildShrine>().enabled = true;
+        Run(2);
+        Assert.True(On<BuildShrine>().isDone);
+        Assert.Equal(exceptions, Debug.exceptions);
     }
 
     [Fact]
@@ -146,6 +165,10 @@ public class EnemyTests
         rubble.SetTypeOfShrine(Assets.PShrineData.items[0].shrine, 1, Assets.PShrineData.clothMaterial, Assets.PShrineData.items[0].effect, true);
         rubble.BuildShrine();
         Place(new Vector3(40, 0, -40));
+        for (int i = 0; i < 20 && !breaker.enabled; i++) { E.HP -= 1; Run(1); }
+        Run(10);
+        Assert.True(breaker.enabled);
+        Assert.False(On<Attack>().enabled);
         Assert.True(Until(() => ShrineManager.Instance().getShribbles()[12] is Rubble, 6000));
         Assert.True(Vector3.Distance(Pos, rubble.transform.position) < 2.5f);
     }
@@ -247,5 +270,10 @@ public class EnemyTests
         Assert.True(hiding.running);
         Assert.Same(hiding.hideSpots[2].transform, hiding.targetHide);
         Assert.Equal(new Vector3(0, 1, -48), hiding.agent.destination);
+
+        hiding.running = false;
+        hiding.hideSpots = hiding.hideSpots.Take(2).ToArray();
+        Assert.True(Task.Run(() => hiding.OnDamaged(30)).Wait(5000));
+        Assert.False(hiding.running);
     }
 }

@@ -183,7 +183,7 @@ namespace UnityEngine
                     float d = axis == 0 ? direction.x : axis == 1 ? direction.y : direction.z;
                     float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
                     float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
-                    if (o < lo || o > hi) inside = false;
+                    if (o <= lo || o >= hi) inside = false;
                     if (Math.Abs(d) < 1e-9f) { if (o < lo || o > hi) miss = true; continue; }
                     float t1 = (lo - o) / d, t2 = (hi - o) / d;
                     tmin = Math.Max(tmin, Math.Min(t1, t2));
