@@ -15,6 +15,7 @@ public class Rubble : Shribble
     bool changeOccured;
     Animator animator;
     GameObject effect;
+    Material clothMaterial;
 
     // Start is called before the first frame update
     void Start()
@@ -46,18 +47,9 @@ public class Rubble : Shribble
         {
             shrinePrefab = shrine;
             this.isPlayers = isPlayers;
-            // This writes the material onto the prefab's own "Cloth" child, so every later
-            // instance of that prefab gets the same cloth.
-            for (int i = 0; i < shrinePrefab.transform.childCount; ++i)
-            {
-                var childTransform = shrinePrefab.transform.GetChild(i);
-                if (childTransform.gameObject.name.Equals("Cloth"))
-                {
-                    var childRenderer = childTransform.gameObject.GetComponent<Renderer>();
-                    childRenderer.material = clothMaterial;
-                    break;
-                }
-            }
+            // The cloth is kept for BuildShrine, which puts it on the new shrine's own "Cloth"
+            // child, so the prefab stays as it is.
+            this.clothMaterial = clothMaterial;
 
             // The effect is parented to this rubble and destroyed in BuildShrine, so it only shows
             // while the site has a chosen type.
@@ -78,6 +70,16 @@ public class Rubble : Shribble
     public void BuildShrine()
     {
         var shrine = Object.Instantiate(shrinePrefab);
+        for (int i = 0; i < shrine.transform.childCount; ++i)
+        {
+            var childTransform = shrine.transform.GetChild(i);
+            if (childTransform.gameObject.name.Equals("Cloth"))
+            {
+                var childRenderer = childTransform.gameObject.GetComponent<Renderer>();
+                childRenderer.material = clothMaterial;
+                break;
+            }
+        }
         shrine.type = type;
         // The rubble goes back to NONE so the GUI and save code only count the shrine for this
         // slot.

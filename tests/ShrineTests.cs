@@ -16,6 +16,8 @@ public class ShrineTests
         Run(2);
     }
 
+    static string Cloth(Component shrine) => shrine.transform.GetChild(0).GetComponent<Renderer>().sharedMaterial?.name;
+
     static void AtSite(int i) => Face(new Vector3(-7, 0, -18 + 3 * i), 270);
 
     static void Choose(float dx, float dy)
@@ -72,7 +74,7 @@ public class ShrineTests
         Assert.True(site.typeChosen);
         Assert.Equal(2, site.type);
         Assert.Equal((2, 0, 0), (P.sticks, P.ropes, P.statues));
-        Assert.Equal("Player Cloth", Assets.PShrineData.items[1].shrine.transform.GetChild(0).GetComponent<Renderer>().sharedMaterial.name);
+        Assert.Null(Cloth(Assets.PShrineData.items[1].shrine));
         Assert.True(Shown("Statue Effect (Player)(Clone)"));
     }
 
@@ -120,6 +122,15 @@ public class ShrineTests
         Assert.False(site.gameObject.activeSelf);
         Assert.False(Shown("Crystal Effect (Player)(Clone)"));
         Assert.Equal("1", Text("Player Crystal Shrines"));
+        Assert.Equal("Player Cloth", Cloth(Slot(6)));
+
+        var crystal = Assets.PShrineData.items[0];
+        ((Rubble)Slot(7)).SetTypeOfShrine(crystal.shrine, 1, Assets.PShrineData.clothMaterial, crystal.effect, true);
+        ((Rubble)Slot(8)).SetTypeOfShrine(crystal.shrine, 1, Assets.EShrineData.clothMaterial, crystal.effect, false);
+        ((Rubble)Slot(7)).BuildShrine();
+        ((Rubble)Slot(8)).BuildShrine();
+        Assert.Equal(("Player Cloth", "Enemy Cloth"), (Cloth(Slot(7)), Cloth(Slot(8))));
+        Assert.Null(Cloth(crystal.shrine));
     }
 
     [Fact]
