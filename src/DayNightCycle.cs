@@ -28,8 +28,8 @@ public class DayNightCycle : MonoBehaviour
 
     void Update()
     {
-        // Time.deltaTime already includes timeScale, so timeScale counts twice here.
-        dirLight.transform.Rotate(rotSpeed * Time.deltaTime * Time.timeScale * GData.timeFlowSpeed, 0f, 0f);
+        // Time.deltaTime already includes timeScale.
+        dirLight.transform.Rotate(rotSpeed * Time.deltaTime * GData.timeFlowSpeed, 0f, 0f);
     }
 
     public void SkipTime(float time)

@@ -51,9 +51,9 @@ public class DeathState : State<AI>
 
     public override void UpdateState(AI Owner)
     {
-        // ExitState is called directly and nothing changes state, so WinMenu is called again on
-        // every frame after 20 s.
-        if (Time.time > timer + 20)
+        // ExitState is called directly and nothing changes state; WinMenu ends play, so it is
+        // called once.
+        if (Time.time > timer + 20 && Owner.QGame.PState.playing)
         {
             ExitState(Owner);
         }

@@ -58,7 +58,7 @@ public class Interact : MonoBehaviour
                 GUIController.Instance().SpawnRadialMenu(PShrineData.items);
             }
 
-            if (Input.GetKeyUp("q"))
+            if (Input.GetKeyUp("q") && radialSpawned)
             {
                 radialSpawned = false;
                 int choice = GUIController.Instance().DestroyRadialMenu();

@@ -51,7 +51,7 @@ public class PlayerJavelinThrow : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!PState.playing)
+        if (!PState.playing || Time.timeScale == 0)
         {
             return;
         }

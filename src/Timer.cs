@@ -26,7 +26,7 @@ public class Timer : MonoBehaviour
     void Update()
     {
         // With a crystal speed of 0.9, a 60-second limit takes about 66.7 real seconds.
-        currentTime += Time.deltaTime * Time.timeScale * GData.timeFlowSpeed;
+        currentTime += Time.deltaTime * GData.timeFlowSpeed;
         if (currentTime >= endTime)
         {
             QGame.GameOverMenu();
