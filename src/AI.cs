@@ -27,7 +27,7 @@ public class AI : MonoBehaviour
     void Start()
     {
         StateMachine = new StateMachine<AI>(this);
-        currentState = 0;
+        currentState = (int)State.CALM;
         StateMachine.changeState(CalmState.Instance);
         enemyState.Reset();
 
@@ -45,21 +45,21 @@ public class AI : MonoBehaviour
         // the destroyed flag stays set, for AlertedState reads it 15 s later to rebuild.
         if (enemyState.HP < 100 && enemyState.HP > 70 || ShrineCounter.playersShrinesCount > 3 && ShrineCounter.playersShrinesCount <= 5 || ShrineCounter.enemysShrineDestroyed)
         {
-            currentState = 1;
+            currentState = (int)State.ALERTED;
         }
 
         // Mood 2 is HP at 70 or below, or more than 5 player shrines; within it, HP at 20 or below
         // gives mood 3 and HP at 0 or below mood 4.
         if (enemyState.HP <= 70 || ShrineCounter.playersShrinesCount > 5)
         {
-            currentState = 2;
+            currentState = (int)State.ENRAGED;
             if (enemyState.HP <= 20 && enemyState.HP > 0)
             {
-                currentState = 3;
+                currentState = (int)State.FURIOUS;
             }
             else if (enemyState.HP <= 0)
             {
-                currentState = 4;
+                currentState = (int)State.DEATH;
             }
         }
         StateMachine.Update();

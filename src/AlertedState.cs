@@ -142,15 +142,15 @@ public class AlertedState : State<AI>
 
 
 
-        if (Owner.currentState == 2)
+        if (Owner.currentState == (int)State.ENRAGED)
         {
             Owner.StateMachine.changeState(EnragedState.Instance);
         }
-        else if (Owner.currentState == 3)
+        else if (Owner.currentState == (int)State.FURIOUS)
         {
             Owner.StateMachine.changeState(FuriousState.Instance);
         }
-        else if (Owner.currentState == 4)
+        else if (Owner.currentState == (int)State.DEATH)
         {
             Owner.StateMachine.changeState(DeathState.Instance);
         }

@@ -82,19 +82,19 @@ public class CalmState : State<AI>
             walk.enabled = true;
         }
 
-        if (Owner.currentState == 1)
+        if (Owner.currentState == (int)State.ALERTED)
         {
             Owner.StateMachine.changeState(AlertedState.Instance);
         }
-        else if (Owner.currentState == 2)
+        else if (Owner.currentState == (int)State.ENRAGED)
         {
             Owner.StateMachine.changeState(EnragedState.Instance);
         }
-        else if (Owner.currentState == 3)
+        else if (Owner.currentState == (int)State.FURIOUS)
         {
             Owner.StateMachine.changeState(FuriousState.Instance);
         }
-        else if (Owner.currentState == 4)
+        else if (Owner.currentState == (int)State.DEATH)
         {
             Owner.StateMachine.changeState(DeathState.Instance);
         }

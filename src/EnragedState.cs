@@ -164,11 +164,11 @@ public class EnragedState : State<AI>
 
 
 
-        if (Owner.currentState == 3)
+        if (Owner.currentState == (int)State.FURIOUS)
         {
             Owner.StateMachine.changeState(FuriousState.Instance);
         }
-        else if (Owner.currentState == 4)
+        else if (Owner.currentState == (int)State.DEATH)
         {
             Owner.StateMachine.changeState(DeathState.Instance);
         }

@@ -55,7 +55,7 @@ public class FuriousState : State<AI>
     {
         // Clearing isHit every frame lets a new swing start right after the previous one.
         attack.isHit = false;
-        if (Owner.currentState == 4)
+        if (Owner.currentState == (int)State.DEATH)
         {
             Owner.StateMachine.changeState(DeathState.Instance);
         }

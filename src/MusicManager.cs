@@ -1,3 +1,4 @@
+using StateStuff;
 using UnityEngine;
 
 /// <summary>
@@ -17,7 +18,7 @@ public class MusicManager : MonoBehaviour {
 	public float musicGain;
 	
 	void Start () {
-		this.oldState = 0;
+		this.oldState = (int)State.CALM;
 		// Starts silent at the calm set; Update fades the volume up by musicGain per second until
 		// it reaches 1.
 		this.musicSource.clip = this.calmMusic[Random.Range(0, calmMusic.Length)];
@@ -41,26 +42,26 @@ public class MusicManager : MonoBehaviour {
 			// switch is heard at once and still fades up. States outside 0 to 3 keep the current
 			// clip.
 			switch(this.enemyAI.currentState){
-			case 0:
+			case (int)State.CALM:
 				this.musicSource.volume = 0.2f;
 				this.musicSource.clip = this.calmMusic[Random.Range(0, calmMusic.Length)];
 				this.musicSource.Play ();
 				// Clearing the timer drops any pending gap from the old mood.
 				this.timer = 0f;
 				break;
-			case 1:
+			case (int)State.ALERTED:
 				this.musicSource.volume = 0.2f;
 				this.musicSource.clip = this.alertedMusic[Random.Range(0, alertedMusic.Length)];
 				this.musicSource.Play ();
 				this.timer = 0f;
 				break;
-			case 2:
+			case (int)State.ENRAGED:
 				this.musicSource.volume = 0.2f;
 				this.musicSource.clip = this.enragedMusic[Random.Range(0, enragedMusic.Length)];
 				this.musicSource.Play ();
 				this.timer = 0f;
 				break;
-			case 3:
+			case (int)State.FURIOUS:
 				this.musicSource.volume = 0.2f;
 				this.musicSource.clip = this.furiousMusic[Random.Range(0, furiousMusic.Length)];
 				this.musicSource.Play ();
@@ -78,7 +79,7 @@ public class MusicManager : MonoBehaviour {
 				AudioClip newClip = this.musicSource.clip;
 				
 				switch(this.oldState){
-				case 0:
+				case (int)State.CALM:
 					newClip = this.calmMusic[Random.Range(0, calmMusic.Length)];
 					// Rerolls until the clip differs from the one just played, unless the set
 					// holds a single clip.
@@ -86,19 +87,19 @@ public class MusicManager : MonoBehaviour {
 						newClip = this.calmMusic[Random.Range(0, calmMusic.Length)];
 					}
 					break;
-				case 1:
+				case (int)State.ALERTED:
 					newClip = this.alertedMusic[Random.Range(0, alertedMusic.Length)];
 					while(alertedMusic.Length > 1 && newClip == this.musicSource.clip){
 						newClip = this.alertedMusic[Random.Range(0, alertedMusic.Length)];
 					}
 					break;
-				case 2:
+				case (int)State.ENRAGED:
 					newClip = this.enragedMusic[Random.Range(0, enragedMusic.Length)];
 					while(enragedMusic.Length > 1 && newClip == this.musicSource.clip){
 						newClip = this.enragedMusic[Random.Range(0, enragedMusic.Length)];
 					}
 					break;
-				case 3:
+				case (int)State.FURIOUS:
 					newClip = this.furiousMusic[Random.Range(0, furiousMusic.Length)];
 					while(furiousMusic.Length > 1 && newClip == this.musicSource.clip){
 						newClip = this.furiousMusic[Random.Range(0, furiousMusic.Length)];
