@@ -6,8 +6,7 @@ using UnityEngine;
 public class ShrineManager : MonoBehaviour
 {
     /// <summary>
-    /// 26 is hard-coded here, in SaveShrines and in the check in BuildInitialEnemyShrines; change
-    /// all three together.
+    /// The 26 slots; SaveShrines and the check in BuildInitialEnemyShrines follow its length.
     /// </summary>
     private Shribble[] shribbles = new Shribble[26];
     private static ShrineManager ins;
@@ -52,8 +51,8 @@ public class ShrineManager : MonoBehaviour
     {
         // Every slot must be filled, or this throws. A type of 0 saves as 0 whichever side owns
         // it.
-        int[] info = new int[26];
-        for (int i = 0; i < 26; ++i)
+        int[] info = new int[shribbles.Length];
+        for (int i = 0; i < shribbles.Length; ++i)
         {
             info[i] = shribbles[i].isPlayers ? shribbles[i].type :
                 -shribbles[i].type;
@@ -118,7 +117,7 @@ public class ShrineManager : MonoBehaviour
     /// </summary>
     public void BuildInitialEnemyShrines()
     {
-        if(shrineIndexes.Length > 26)
+        if(shrineIndexes.Length > shribbles.Length)
         {
             Debug.LogError("Trying to build too many shrines");
         }
