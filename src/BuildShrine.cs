@@ -10,12 +10,12 @@ using UnityEngine.UI;
 public class BuildShrine : MonoBehaviour
 {
     public bool isDone;
-    GameObject[] shrines;
+    GameObject[] rubbles;
     NavMeshAgent agent;
     Animator animator;
     bool isChosen;
 
-    private Rubble chosenShrine;
+    private Rubble chosenRubble;
 
     private float time;
 
@@ -37,21 +37,21 @@ public class BuildShrine : MonoBehaviour
 
     void Update()
     {
-        shrines = GameObject.FindGameObjectsWithTag("Rubble");
+        rubbles = GameObject.FindGameObjectsWithTag("Rubble");
 
-        if (!System.Array.Exists(shrines, s => !s.GetComponent<Rubble>().isBuilt))
+        if (!System.Array.Exists(rubbles, s => !s.GetComponent<Rubble>().isBuilt))
         {
             isDone = true;
             return;
         }
-        if (shrines != null)
+        if (rubbles != null)
         {
             // The draw repeats until a rubble with isBuilt false comes up; the check above returns
             // first when every rubble is built or none exists.
             while (!isChosen)
             {
-                chosenShrine = shrines[Random.Range(0, shrines.Length)].GetComponent<Rubble>();
-                if (!chosenShrine.isBuilt)
+                chosenRubble = rubbles[Random.Range(0, rubbles.Length)].GetComponent<Rubble>();
+                if (!chosenRubble.isBuilt)
                 {
                     isChosen = true;
                 }     
@@ -60,9 +60,9 @@ public class BuildShrine : MonoBehaviour
 
             agent.speed = 10;
             animator.SetBool("Run", true);
-            agent.SetDestination(chosenShrine.transform.position);
+            agent.SetDestination(chosenRubble.transform.position);
 
-            if (Vector3.Distance(transform.position, chosenShrine.transform.position) <= agent.stoppingDistance)
+            if (Vector3.Distance(transform.position, chosenRubble.transform.position) <= agent.stoppingDistance)
             {
                 animator.SetBool("Run", false);
                 animator.SetBool("Walk", false);
@@ -78,12 +78,11 @@ public class BuildShrine : MonoBehaviour
     /// </summary>
     public void RoarEnd()
     {
-        var rubble = chosenShrine;
         // The upper bound is exclusive, so the index is 0 to 4 and shrineData.items needs at least
         // five entries; the shrine number passed on is 1 to 5.
         int randomShrine = Random.Range(0, 5);
-        rubble.SetTypeOfShrine(shrineData.items[randomShrine].shrine, randomShrine + 1, shrineData.clothMaterial, shrineData.items[randomShrine].effect, false);
-        rubble.BuildShrine();
+        chosenRubble.SetTypeOfShrine(shrineData.items[randomShrine].shrine, randomShrine + 1, shrineData.clothMaterial, shrineData.items[randomShrine].effect, false);
+        chosenRubble.BuildShrine();
         animator.SetBool("Roar", false);
         isChosen = false;
         isDone = true;

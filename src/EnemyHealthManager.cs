@@ -16,10 +16,10 @@ public class EnemyHealthManager : MonoBehaviour
     {
         if (EState.healthRegen > 0 && EState.HP < EState.maxHP)
         {
-            var x = EState.HP + Time.deltaTime * EState.healthRegen;
+            var newHP = EState.HP + Time.deltaTime * EState.healthRegen;
             // Regeneration is clamped to maxHP. For example, HP 99.5 with 2 per second over 0.5 s
             // gives 100.5, which is stored as 100.
-            EState.HP = x > EState.maxHP ? EState.maxHP : x;
+            EState.HP = newHP > EState.maxHP ? EState.maxHP : newHP;
         }
 
         if (EState.mortal)

@@ -16,8 +16,8 @@ public class PlayerMovement : MonoBehaviour
     private float maxBreathVolume = 1f;
     private float maxBreathPoint = 40f;
     private float minBreathPoint = 10f;
-    float a;
-    float b;
+    float breathSlope;
+    float breathOffset;
 
     public PlayerData PData;
     public PlayerState PState;
@@ -34,8 +34,8 @@ public class PlayerMovement : MonoBehaviour
         staManager = GetComponent<PlayerStaminaManager>();
         // Line through (minBreathPoint, maxBreathVolume) and (maxBreathPoint, minBreathVolume);
         // with minBreathVolume 0, stamina 25 gives a volume of 0.5.
-        a = (maxBreathVolume - minBreathVolume) / (minBreathPoint - maxBreathPoint);
-        b = maxBreathVolume - (a * minBreathPoint);
+        breathSlope = (maxBreathVolume - minBreathVolume) / (minBreathPoint - maxBreathPoint);
+        breathOffset = maxBreathVolume - (breathSlope * minBreathPoint);
     }
 
     // Update is called once per frame
@@ -51,7 +51,7 @@ public class PlayerMovement : MonoBehaviour
         else if (sta > maxBreathPoint)
             breathSource.volume = minBreathVolume;
         else
-            breathSource.volume = a * sta + b;
+            breathSource.volume = breathSlope * sta + breathOffset;
     }
 
     private void FixedUpdate()
