@@ -21,9 +21,9 @@ public class DayNightCycle : MonoBehaviour
         // This converts minutes to degrees; 720 minutes is 180°. The speed is that angle over
         // timeLimitMinutes × 60 seconds.
         float rotTimeStartDifference = 360 * timeStartDifference / 1440f;
-        rotSpeed = rotTimeStartDifference / ((float)GData.timeLimitMinutes * 60);
+        rotSpeed = rotTimeStartDifference / (GData.timeLimitMinutes * 60);
         // Minus 90 places the light at -90° for midnight, so 06:00 sits at 0°.
-        dirLight.transform.rotation = Quaternion.Euler(360 * (GData.timeStartMinutes + (float)GData.timeStartHours * 60) / 1440f - 90, 0, 15);
+        dirLight.transform.rotation = Quaternion.Euler(360 * (GData.timeStartMinutes + GData.timeStartHours * 60) / 1440f - 90, 0, 15);
     }
 
     void Update()

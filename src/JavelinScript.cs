@@ -14,7 +14,7 @@ public class JavelinScript : MonoBehaviour
     float force;
     void Start()
     {
-        rb = gameObject.GetComponent<Rigidbody>() as Rigidbody;
+        rb = gameObject.GetComponent<Rigidbody>();
     }
 
     void Update()

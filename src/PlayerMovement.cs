@@ -137,7 +137,7 @@ public class PlayerMovement : MonoBehaviour
     {
         var dist = Vector3.Distance(transform.position, lastPos);
         // One footstep plays each time the accumulated step count crosses a whole number.
-        var stepSample = (float)(dist * PData.stepsSpeed / Mathf.PI * PData.movementSpeed / PState.maxSpeed);
+        var stepSample = dist * PData.stepsSpeed / Mathf.PI * PData.movementSpeed / PState.maxSpeed;
 
         if (Mathf.Floor(stepSample + steps) > Mathf.Floor(steps))
         {

@@ -22,7 +22,7 @@ public class StartScene : MonoBehaviour{
         FileStream iFile = File.Create(Application.persistentDataPath + "/temp");
         
         //0 = new game, 1 = save1, etc
-        iFile.WriteByte((byte)0);
+        iFile.WriteByte(0);
 
         iFile.Close();
 
